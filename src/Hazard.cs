@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Hazard : Entity
+{
+    // Class for MapHazards that hurt
+}
