@@ -31,7 +31,7 @@ public class Boss : Enemy
         phasesHealth[1] = (int)(0.25f * maxHealth);
     }
 
-    public void takeDamage(float damage)
+    public override void takeDamage(float damage)
     {
         currentHealth -= damage;
         character.lifeSteal(damage * GalaxieControl.galaxieControl.getCharacterStats()[6] / 100);

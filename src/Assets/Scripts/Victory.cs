@@ -90,7 +90,7 @@ public class Victory : MonoBehaviour {
 			GalaxieControl.galaxieControl.setScores(completedLevel, GalaxieControl.galaxieControl.getTime()); 
 		} else {
 			difference.GetComponent<Text>().color = new Color (255, 0, 0);
-			newHighscore.text = "HS: " + string.Format ("{0:00}:{1:00.00}", (int)GalaxieControl.galaxieControl.getScores(completedLevel, 60), GalaxieControl.galaxieControl.getScores(completedLevel));
+			newHighscore.text = "HS: " + string.Format ("{0:00}:{1:00.00}", (int)GalaxieControl.galaxieControl.getScores(completedLevel, 60), GalaxieControl.galaxieControl.getScores(completedLevel) % 60);
 			differenceTime = GalaxieControl.galaxieControl.getTime() - GalaxieControl.galaxieControl.getScores(completedLevel);
 			difference.text = "+" + string.Format ("{0:00}:{1:00.00}", (int)(differenceTime / 60), differenceTime % 60);
 		}
