@@ -36,13 +36,13 @@ public abstract class Game : IDisposable
         Assert.Equal(y, actual.y, 2);
     }
 
-    // Slot 1 chosen when still on Saves, then the scene loaded
+    // Slot 1 chosen when still on Saves, then the scene loaded and started
     protected static void Open(string scene)
     {
         if (Application.loadedLevelName == "Saves")
             Run("click Slot1", "frames 1");
         Application.LoadLevel(scene);
-        Run("frames 1");
+        Run("frames 2");
     }
 
     // The level loaded and its Ready countdown over
