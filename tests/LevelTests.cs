@@ -302,6 +302,47 @@ public class LevelTests : Game
     }
 
     [Fact]
+    public void SecondBossCallsGhostsThenMinesWithLongerFasterShots()
+    {
+        Play(20);
+        DamageShot shot = ShotPrefab();
+        Transform ghost = Effect();
+        Boss boss = null;
+        Engine.Build(() =>
+        {
+            Place("BossHealthBar", "Untagged", 0, 0, typeof(Slider)).transform.parent = GameObject.Find("LevelCanvas").transform;
+            GameObject enemy = Place("Boss", "Enemy", 8, -1);
+            enemy.AddComponent<A_Shoot>().weaponStats = new float[] { 1, 1, 4, 2 };
+            P_Boss2 phases = enemy.AddComponent<P_Boss2>();
+            boss = enemy.AddComponent<Boss>();
+            boss.maxHealth = 4;
+            boss.fill = enemy.AddComponent<Image>();
+            FreeSpawner spawner = Place("Spawner", "Untagged", 9, 9).AddComponent<FreeSpawner>();
+            spawner.whatToSpawn = ghost;
+            spawner.gameObject.SetActive(false);
+            ShootingHazard mines = Place("Mines", "Hazard", 9, 1).AddComponent<ShootingHazard>();
+            mines.fireRate = 1;
+            mines.shot = ghost;
+            mines.gunSpot = mines.transform;
+            mines.gameObject.SetActive(false);
+            phases.spawners = new[] { spawner };
+            phases.hazards = new[] { mines };
+            Place("Gun", "Untagged", 8, -1).AddComponent<EnemyWeapon>().shot = shot;
+            GameObject.Find("Gun").transform.parent = enemy.transform;
+        });
+        Run("frames 1");
+        boss.takeDamage(2);
+        Assert.True(GameObject.Find("Spawner").activeSelf);
+        Assert.Null(GameObject.Find("Mines"));
+        Assert.Equal(new[] { 2.8f, 1, 7.5f, 3.5f }, boss.GetComponent<A_Shoot>().weaponStats);
+        boss.takeDamage(1);
+        Assert.NotNull(GameObject.Find("Mines"));
+        Run("frames 60");
+        Assert.True(Count("Effect") > 0);
+        Assert.Equal(8 / 3.5f, Engine.Objects.Last(g => g.name == "EnemyShot").GetComponent<DamageShot>().time, 3);
+    }
+
+    [Fact]
     public void LeversAndSwitchesWorkTheDoorsOfTheirColour()
     {
         Play(1);
@@ -465,5 +506,8 @@ public class LevelTests : Game
         Assert.Equal("Defeat", Application.loadedLevelName);
         Assert.Equal(2, control.getStatisticsMember(5));
         Assert.Equal(3, control.getStatisticsMember(4));
+        Play(2);
+        Run("hold M", "frames 1");
+        Assert.Equal("Victory", Application.loadedLevelName);
     }
 }
