@@ -70,7 +70,7 @@ namespace UnityEngine
         public static void SetTouch(Vector2? position) => Input.touch = position;
         public static void SetTilt(Vector3 acceleration) => Input.acceleration = acceleration;
 
-        // Every object not kept is destroyed, then the scene's builder runs.
+        // Every root object not kept is destroyed with its children, then the scene's builder runs.
         public static void Load(string name)
         {
             int index = scenes.FindIndex(s => s.name == name);
@@ -80,7 +80,7 @@ namespace UnityEngine
                 return;
             }
             foreach (GameObject g in objects.ToArray())
-                if (!Root(g).kept)
+                if (g.transform.parent == null && !g.kept)
                     Kill(g);
             Application.loadedLevel = index;
             Application.loadedLevelName = name;
@@ -125,8 +125,6 @@ namespace UnityEngine
         }
 
         static bool Live(Component c) => c.awake && !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
-
-        static GameObject Root(GameObject g) => g.transform.parent == null ? g : Root(g.transform.parent.gameObject);
 
         // Calls a message by name, whatever its access, as declared by the component's class or its nearest base.
         internal static void Call(Component c, string name, object arg = null)
