@@ -77,14 +77,14 @@ public static class Program
                 if (button == null)
                     output.WriteLine("no Button at " + words[1]);
                 else if (button.interactable)
-                    button.onClick.Invoke();
+                    Handle(button.onClick.Invoke);
                 break;
             case "toggle":
                 Toggle toggle = GameObject.Find(words[1])?.GetComponent<Toggle>();
                 if (toggle == null)
                     output.WriteLine("no Toggle at " + words[1]);
                 else
-                    toggle.isOn = !toggle.isOn;
+                    Handle(() => toggle.isOn = !toggle.isOn);
                 break;
             case "hit":
                 Hit(words[1], output);
@@ -96,6 +96,13 @@ public static class Program
                 output.WriteLine("unknown command: " + string.Join(" ", words));
                 break;
         }
+    }
+
+    // A handler's exception is logged and the commands go on, as in Unity's player
+    static void Handle(Action handler)
+    {
+        try { handler(); }
+        catch (Exception e) { Debug.LogException(e); }
     }
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);

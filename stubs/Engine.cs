@@ -135,7 +135,9 @@ namespace UnityEngine
                     method = t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(m => m.Name == name);
                 messages[(c.GetType(), name)] = method;
             }
-            method?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { arg }, null);
+            // As Unity's player does, a script's exception is logged and the frame goes on.
+            try { method?.Invoke(c, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Length == 0 ? null : new[] { arg }, null); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         static void Kill(Object o)

@@ -66,5 +66,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void LogError(object message) => Console.Error.WriteLine(message);
+        public static void LogException(Exception exception) => LogError(exception.GetType().Name + ": " + exception.Message);
     }
 }

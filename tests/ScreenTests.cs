@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
@@ -259,7 +258,14 @@ public class ScreenTests : Game
         Assert.Equal(0, control.getTimeMedal("gold", 0, "hours"));
         Assert.Null(control.getTimeMedal("wood"));
         Assert.Equal("Wrong string name\nWrong string name\n", errors.ToString());
-        Write(data + "/galaxieData2.dat", new Intruder());
-        Assert.Throws<SerializationException>(() => Program.Start(data));
+        Write(data + "/galaxieData1.dat", new Intruder());
+        Program.Start(data);
+        Assert.Equal(2, errors.ToString().Split("SerializationException: Unexpected type").Length - 1);
+        Run("click Slot1", "frames 1");
+        Assert.Equal("Saves", Application.loadedLevelName);
+        Assert.Equal(3, errors.ToString().Split("SerializationException: Unexpected type").Length - 1);
+        Run("click Slot2", "frames 1");
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.True(File.Exists(data + "/galaxieData2.dat"));
     }
 }
