@@ -131,7 +131,8 @@ public class GalaxieControl : MonoBehaviour
             {
                 currentSaveFile = i;
                 Load();
-                UpdateVersion(currentVersion + 1);
+                for (int nextVersion = currentVersion + 1; nextVersion <= version; nextVersion++)
+                    UpdateVersion(nextVersion);
                 currentVersion = version;
                 Save();
             }
@@ -252,6 +253,7 @@ public class GalaxieControl : MonoBehaviour
             characterStats = data.characterStats;
             level = data.level;
             money = data.money;
+            currentVersion = data.currentVersion;
             scores = data.scores;
             medals = data.medals;
             statistics = data.statistics;

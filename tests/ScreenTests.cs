@@ -45,6 +45,11 @@ public class ScreenTests : Game
         control.setMedalsMember(0, 4);
         control.setMedalsMember(20, 2);
         control.Save();
+        using (FileStream file = File.OpenRead(data + "/galaxieData2.dat"))
+        {
+            object saved = new BinaryFormatter().Deserialize(file);
+            Assert.Equal(37, saved.GetType().GetField("currentVersion").GetValue(saved));
+        }
         Program.Start(data);
         string shown = Run("show", "hold Escape", "frames 1", "release Escape", "click Quit/KeepPlaying");
         Assert.Contains("Slot1/Text: New", shown);
@@ -245,7 +250,7 @@ public class ScreenTests : Game
     {
         Type type = typeof(GalaxieControl).Assembly.GetType("GalaxieData");
         object old = Activator.CreateInstance(type);
-        foreach (var (field, value) in new (string, object)[] { ("characterStats", new float[] { 3, 1, 1, 2, 0, 1, 0, 5 }), ("level", 4), ("currentVersion", 36), ("scores", new float[21]), ("medals", new int[21]), ("statistics", new float[] { 1, 2, 3, 4, 5, 6, 7, 8 }) })
+        foreach (var (field, value) in new (string, object)[] { ("characterStats", new float[] { 3, 1, 1, 2, 0, 1, 0, 5 }), ("level", 4), ("currentVersion", 35), ("scores", new float[21]), ("medals", new int[21]), ("statistics", new float[] { 1, 2, 3, 4, 5, 6, 7, 8 }) })
             type.GetField(field).SetValue(old, value);
         Write(data + "/galaxieData1.dat", old);
         Program.Start(data);
