@@ -51,7 +51,7 @@ public class Boss : Enemy
             fill.color = new Color(255, 0, 0);
         }
 
-        if (currentHealth <= 0)
+        if (currentHealth <= 0 && currentHealth + damage > 0)
         {
             death();
         }

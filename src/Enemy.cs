@@ -32,7 +32,7 @@ public class Enemy : Living
         character.lifeSteal(damage * GalaxieControl.galaxieControl.getCharacterStats()[6] / 100f);
         manager.raiseLevelStatistics(3, damage);
 
-        if (currentHealth <= 0)
+        if (currentHealth <= 0 && currentHealth + damage > 0)
         {
             death();
         }

@@ -160,14 +160,14 @@ public class LevelTests : Game
         Assert.Equal(1, enemy.getCurrentHealth());
         Run("frames 50");
         enemy.SendMessage("OnTriggerEnter2D", Fire().GetComponent<Collider2D>());
-        Run("frames 1");
+        Run("hit Enemy", "frames 1");
         Assert.False(enemy);
         Assert.Equal(1, Count("Effect"));
         Run("frames 60");
         Assert.Equal(0, Count("Effect"));
         Run("click LevelCanvas/Restart", "frames 1");
         Assert.Equal(1, control.getStatisticsMember(1));
-        Assert.Equal(2, control.getStatisticsMember(3));
+        Assert.Equal(3, control.getStatisticsMember(3));
     }
 
     [Fact]
@@ -294,7 +294,7 @@ public class LevelTests : Game
         Run("hit Boss", "hit Boss");
         Assert.False(boss.GetComponent<ComportmentControl>().enabled);
         Assert.True(boss.GetComponent<A_FollowPlayer>().enabled);
-        Run("hit Boss", "hit Boss", "frames 1");
+        Run("hit Boss", "hit Boss", "hit Boss", "frames 1");
         Assert.False(boss);
         Assert.True(door.opened);
         Assert.False(door.GetComponent<Collider2D>().enabled);

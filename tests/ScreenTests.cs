@@ -201,10 +201,14 @@ public class ScreenTests : Game
     public void DefeatCountsAndOffersReplayAndMenu()
     {
         Open("Menu");
-        Play(3).takeDamage(3);
+        Character character = Play(3);
+        character.takeDamage(3);
+        character.takeDamage(1);
         Run("frames 2");
         Assert.Equal("music4", control.GetComponent<AudioSource>().clip.name);
+        control.Load();
         Assert.Equal(1, control.getStatisticsMember(5));
+        Assert.Equal(3, control.getStatisticsMember(4));
         Opens("Defeat", "Replay", "Level3");
         Opens("Defeat", "Menu", "Menu");
         Assert.Equal("music0", control.GetComponent<AudioSource>().clip.name);

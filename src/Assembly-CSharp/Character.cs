@@ -272,7 +272,7 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 			
 			manager.raiseLevelStatistics(4, damage);
 			
-			if(currentHealth <= 0) {
+			if(currentHealth <= 0 && currentHealth + damage > 0) {
 				
 				manager.defeatScene();
 				

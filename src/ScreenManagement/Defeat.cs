@@ -20,6 +20,7 @@ public class Defeat : MonoBehaviour {
 	void Start () {
 		
 		GalaxieControl.galaxieControl.raiseStatisticsMember(5, 1);
+		GalaxieControl.galaxieControl.Save();
 		
 		GalaxieControl.galaxieControl.ChangeMusic(4);
 	
