@@ -118,14 +118,15 @@ public class LevelTests : Game
     [Fact]
     public void PowerUpStatesAreUndoneWhenTheyRunOut()
     {
-        control.setLevel(6);
-        Character character = Play(6);
+        control.setLevel(16);
+        Character character = Play(16);
         character.setState(1, 1);
-        Assert.Equal(2, Fire().GetComponent<CharacterShot>().getStats(0));
+        Assert.Equal(4, Fire().GetComponent<CharacterShot>().getStats(0));
+        Assert.Equal(1, control.getCharacterStats(2));
         character.setState(2, 1);
         Assert.Equal(6, character.maxSpeed);
         Run("frames 50");
-        Assert.Equal(1, Fire().GetComponent<CharacterShot>().getStats(0));
+        Assert.Equal(2, Fire().GetComponent<CharacterShot>().getStats(0));
         Assert.Equal(3, character.maxSpeed);
         character.setState(3, 1);
         float x = character.transform.position.x;

@@ -215,7 +215,7 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 					break;
 				
 				case 1: // Daño
-					CharacterShot.setStats(0, stats[2] = stats[2]/2);
+					CharacterShot.setStats(0, stats[2] * weapon.GetComponent<CharacterWeapon>().multipliers[0]);
 					break;
 					
 				case 2: // Velocidad
@@ -315,7 +315,7 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 					break;
 				
 				case 1: // Daño
-					CharacterShot.setStats(0, stats[2] = stats[2]*2);
+					CharacterShot.setStats(0, stats[2]*2 * weapon.GetComponent<CharacterWeapon>().multipliers[0]);
 					break;
 					
 				case 2: // Velocidad
