@@ -83,13 +83,13 @@ public class GalaxieControl : MonoBehaviour
     // Total Money value
     private int money;
     // Character Stats
-    private float[] characterStats = new float[8];
+    private float[] characterStats = new float[totalCharacterStats];
     // Scores of each level
-    private float[] scores = new float[21];
+    private float[] scores = new float[totalLevels];
     // Medals of each level
-    private int[] medals = new int[21];
+    private int[] medals = new int[totalLevels];
     // Total Statistics
-    private float[] statistics = new float[9];
+    private float[] statistics = new float[totalStatistics];
 
     // Current save file
     private int currentSaveFile;
