@@ -30,20 +30,20 @@ public class Statistics : MonoBehaviour {
 			} 
 			else if (i == 8) {
 				if ((int)GalaxieControl.galaxieControl.getStatisticsMember (i) >= 1000000000) {
-					timeUnit = " gigameters";
+					distanceUnit = " gigameters";
 					unitDivisor = 1000000000;
 				} else if ((int)GalaxieControl.galaxieControl.getStatisticsMember (i) >= 1000000) {
-					timeUnit = " megameters";
+					distanceUnit = " megameters";
 					unitDivisor = 1000000;
 				} else if ((int)GalaxieControl.galaxieControl.getStatisticsMember (i) >= 1000) {
-					timeUnit = " kilometers";
+					distanceUnit = " kilometers";
 					unitDivisor = 1000;
 				} else {
-					timeUnit = " meters";
+					distanceUnit = " meters";
 					unitDivisor = 1;
 				}
 				unitValue = (int)GalaxieControl.galaxieControl.getStatisticsMember (i) / unitDivisor;
-				stats [i].text = unitValue.ToString () + timeUnit;
+				stats [i].text = unitValue.ToString () + distanceUnit;
 			} 
 			else if (i == 3 || i == 4) {
 				stats [i].text = GalaxieControl.galaxieControl.getStatisticsMember (i).ToString ("F1");
