@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class A_FollowPlayer : MonoBehaviour
@@ -23,7 +22,7 @@ public class A_FollowPlayer : MonoBehaviour
     }
 
     private void Update(){
-        rotation = 180/(float)Math.PI * (((float)Math.Atan2(characterTransform.position.x - transform.position.x, characterTransform.position.y - transform.position.y))*-1);
+        rotation = Mathf.Rad2Deg * (Mathf.Atan2(characterTransform.position.x - transform.position.x, characterTransform.position.y - transform.position.y)*-1);
         transform.rotation = Quaternion.Euler(0,0,rotation);
     }
 }

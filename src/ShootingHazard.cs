@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class ShootingHazard : MonoBehaviour
@@ -44,7 +43,7 @@ public class ShootingHazard : MonoBehaviour
     //Gun rotation function
     private void rotate()
     {
-        rotation = (Mathf.Atan2(character.position.y - transform.position.y, character.position.x - transform.position.x)) * 180/(float)Math.PI;
+        rotation = (Mathf.Atan2(character.position.y - transform.position.y, character.position.x - transform.position.x)) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0, 0, rotation);
     }
 }
