@@ -21,18 +21,18 @@ public sealed class A_Shoot : MonoBehaviour
     // Every Frame Check if shoot needed
     private void FixedUpdate()
     {
-            foreach (EnemyWeapon i in weapons)
+            foreach (EnemyWeapon weapon in weapons)
             {
-                i.Shoot();
+                weapon.Shoot();
             }
     }
 
     // Update every stat at the same time
     public void updateShotStats()
     {
-        foreach (EnemyWeapon i in weapons)
+        foreach (EnemyWeapon weapon in weapons)
         {
-            i.GetComponent<EnemyWeapon>().setStats(weaponStats);
+            weapon.setStats(weaponStats);
         }
     }
 

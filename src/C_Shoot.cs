@@ -18,9 +18,9 @@ public class C_Shoot : Comportment
         comportment = gameObject.GetComponent<ComportmentControl>();
         weapons = GetComponentsInChildren<EnemyWeapon>();
 
-        foreach (EnemyWeapon i in weapons)
+        foreach (EnemyWeapon weapon in weapons)
         {
-            i.GetComponent<EnemyWeapon>().setStats(weaponStats);
+            weapon.setStats(weaponStats);
         }
     }
 
@@ -36,9 +36,9 @@ public class C_Shoot : Comportment
     // Actions
     private void act()
     {
-        foreach (EnemyWeapon i in weapons)
+        foreach (EnemyWeapon weapon in weapons)
         {
-            i.Shoot();
+            weapon.Shoot();
         }
     }
 }

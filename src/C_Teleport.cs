@@ -75,9 +75,9 @@ public class C_Teleport : Comportment
         GetComponent<SpriteRenderer>().enabled = true;
         GetComponent<Collider2D>().enabled = true;
 
-        foreach (SpriteRenderer i in spriteRenderers)
+        foreach (SpriteRenderer spriteRenderer in spriteRenderers)
         {
-            i.enabled = true;
+            spriteRenderer.enabled = true;
         }
     }
 
@@ -87,9 +87,9 @@ public class C_Teleport : Comportment
         GetComponent<SpriteRenderer>().enabled = false;
         GetComponent<Collider2D>().enabled = false;
 
-        foreach (SpriteRenderer i in spriteRenderers)
+        foreach (SpriteRenderer spriteRenderer in spriteRenderers)
         {
-            i.enabled = false;
+            spriteRenderer.enabled = false;
         }
     }
 
