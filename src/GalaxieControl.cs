@@ -448,15 +448,15 @@ public class GalaxieControl : MonoBehaviour
     }
 
 
-    public void setMoney(int difference){
+    public void raiseMoney(int difference){
         money += difference;
     }
 
-    public void setCharacterStatsMember(int i, float difference){
+    public void raiseCharacterStatsMember(int i, float difference){
         characterStats[i] += difference;
     }
 
-    public void setLevel(int difference){
+    public void raiseLevel(int difference){
         level += difference;
     }
 

@@ -42,7 +42,7 @@ public class LevelTests : Game
     [Fact]
     public void CharacterMovesAimsAndFiresAtItsRateWhileTheCameraFollows()
     {
-        control.setLevel(6);
+        control.raiseLevel(6);
         Character character = Play(6);
         Assert.Matches(@"^00:00\.\d\d$", Text("LevelCanvas/Timer"));
         Run("hold D", "hold LeftArrow", "hold UpArrow", "frames 60", "release D", "release LeftArrow", "release UpArrow");
@@ -62,8 +62,8 @@ public class LevelTests : Game
     {
         Play(1);
         Assert.False(Fire());
-        control.setLevel(6);
-        control.setCharacterStatsMember(5, 2);
+        control.raiseLevel(6);
+        control.raiseCharacterStatsMember(5, 2);
         Play(6);
         Fire();
         float[] angles = Engine.Objects.Where(g => g.name == "CharacterShot").Select(g => g.transform.eulerAngles.z).ToArray();
@@ -73,7 +73,7 @@ public class LevelTests : Game
     [Fact]
     public void TouchTurnsTheWeaponAndTheShootingUIPointer()
     {
-        control.setLevel(6);
+        control.raiseLevel(6);
         Transform weapon = Play(6).transform.GetChild(0);
         Run("touch 500 240", "frames 1", "untouch");
         Assert.Equal(270, weapon.eulerAngles.z, 1);
@@ -88,7 +88,7 @@ public class LevelTests : Game
     [Fact]
     public void DamageHealAndShieldMoveTheHealthBarAndTheMiniShieldTurns()
     {
-        control.setCharacterStatsMember(4, 1);
+        control.raiseCharacterStatsMember(4, 1);
         Character character = Play(1);
         character.takeDamage(2);
         Assert.Equal(1, Health);
@@ -118,7 +118,7 @@ public class LevelTests : Game
     [Fact]
     public void PowerUpStatesAreUndoneWhenTheyRunOut()
     {
-        control.setLevel(16);
+        control.raiseLevel(16);
         Character character = Play(16);
         character.setState(1, 1);
         Assert.Equal(4, Fire().GetComponent<CharacterShot>().getStats(0));
@@ -147,8 +147,8 @@ public class LevelTests : Game
     [Fact]
     public void EnemyHitByAShotStealsLifeForTheCharacterAndDiesWithItsEffect()
     {
-        control.setLevel(6);
-        control.setCharacterStatsMember(6, 50);
+        control.raiseLevel(6);
+        control.raiseCharacterStatsMember(6, 50);
         Character character = Play(6);
         character.takeDamage(2);
         Transform effect = Effect();
@@ -259,7 +259,7 @@ public class LevelTests : Game
     [Fact]
     public void BossPhasesFollowItsHealthAndItsDeathOpensTheDoor()
     {
-        control.setLevel(6);
+        control.raiseLevel(6);
         Play(10);
         DamageShot shot = ShotPrefab();
         Transform effect = Effect();
@@ -377,7 +377,7 @@ public class LevelTests : Game
     [Fact]
     public void PortalsCarryOnceUntilLeftAndNotShots()
     {
-        control.setLevel(6);
+        control.raiseLevel(6);
         Character character = Play(6);
         Portal a = null, b = null;
         Engine.Build(() =>

@@ -41,7 +41,7 @@ public class ScreenTests : Game
         Assert.True(File.Exists(data + "/galaxieData2.dat"));
         AudioSource music = control.GetComponent<AudioSource>();
         Assert.True(music.isPlaying && music.clip.name == "music0" && music.volume == 1);
-        control.setLevel(21);
+        control.raiseLevel(21);
         control.setMedalsMember(0, 4);
         control.setMedalsMember(20, 2);
         control.Save();
@@ -65,7 +65,7 @@ public class ScreenTests : Game
         Opens("Menu", "Play", "Level0");
         foreach (string screen in new[] { "Saves", "Practice", "Options", "Info", "Statistics", "Credits" })
             Opens("Menu", screen, screen);
-        control.setLevel(1);
+        control.raiseLevel(1);
         Opens("Menu", "Play", "Play");
         Run("click Menu", "hold Escape", "frames 2");
         Assert.Equal("Saves", Application.loadedLevelName);
@@ -92,7 +92,7 @@ public class ScreenTests : Game
     public void LevelSelectOpensReachedLevelsWithTheirHighscoresAndMedals()
     {
         Open("Menu");
-        control.setLevel(12);
+        control.raiseLevel(12);
         control.setScores(3, 75.5f);
         control.setMedalsMember(3, 2);
         Open("Play");
@@ -108,7 +108,7 @@ public class ScreenTests : Game
         Assert.Null(GameObject.Find("Levels/Phase2"));
         Opens("Play", "Levels/Phase1/Level4", "Level4");
         Opens("Play", "Continue", "Level12");
-        control.setLevel(9);
+        control.raiseLevel(9);
         Opens("Play", "Continue", "Play");
         Opens("Play", "Menu", "Menu");
     }
@@ -117,7 +117,7 @@ public class ScreenTests : Game
     public void ShopBuysRaisesAndSavesTheStat()
     {
         Open("Menu");
-        control.setMoney(60);
+        control.raiseMoney(60);
         Open("Play");
         Run("click ToShop", "click Shop/Lives/Buy");
         Assert.Equal("50", Text("Money"));
@@ -134,9 +134,9 @@ public class ScreenTests : Game
     public void ShopItemsAreLockedMaxedOrShortOfMoney()
     {
         Open("Menu");
-        control.setLevel(5);
-        control.setCharacterStatsMember(0, 7);
-        control.setMoney(55);
+        control.raiseLevel(5);
+        control.raiseCharacterStatsMember(0, 7);
+        control.raiseMoney(55);
         Open("Play");
         string shown = Run("click ToShop", "show");
         Assert.Contains("Shop/Lives/Cost: -\nShop/Lives/Buy: not interactable\nShop/Lives/Buy: maxed", shown);
@@ -144,7 +144,7 @@ public class ScreenTests : Game
         Assert.Contains("Shop/MiniShield/Cost: 50\nShop/MiniShield/Buy: normal", shown);
         Assert.Contains("Shop/Multishot/Buy: locked", shown);
         Run("click Shop/MiniShield/Buy");
-        control.setLevel(1);
+        control.raiseLevel(1);
         Open("Play");
         shown = Run("click ToShop", "show");
         Assert.Contains("Shop/MiniShield/Buy: maxed", shown);
@@ -170,7 +170,7 @@ public class ScreenTests : Game
     public void VictoryRulesForHighscoresMedalsMoneyAndWeapons()
     {
         Open("Menu");
-        control.setLevel(5);
+        control.raiseLevel(5);
         control.setCurrentLevel(5);
         control.setTime(75.5f);
         Open("Victory");
@@ -186,7 +186,7 @@ public class ScreenTests : Game
         Assert.Contains("Money: Money 6 -> 12\nNewHighscore: New Highscore!\nDifference: -00:55.50\nNextMedal: \n", shown);
         Assert.Contains("Medal0: bronze\nMedal5: new silver\nMedal6: new gold\nMedal7: new master\n", shown);
         Assert.Equal(6, control.getLevel());
-        control.setLevel(15 - 6);
+        control.raiseLevel(15 - 6);
         control.setCurrentLevel(15);
         control.setTime(1000);
         Open("Victory");

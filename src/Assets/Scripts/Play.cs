@@ -60,7 +60,7 @@ public class Play : MonoBehaviour {
 
 	void Update () {
 		if (Input.GetKey (KeyCode.M)) {
-			GalaxieControl.galaxieControl.setMoney (1);
+			GalaxieControl.galaxieControl.raiseMoney (1);
 			money.text = "Money: " + GalaxieControl.galaxieControl.getMoney ();
 		}
 		if (Input.GetKey (KeyCode.Escape)) {
@@ -82,8 +82,8 @@ public class Play : MonoBehaviour {
 	}
 
 	public void Buy(int item) {
-		GalaxieControl.galaxieControl.setMoney (-costs [item]);
-		GalaxieControl.galaxieControl.setCharacterStatsMember (item, effects [item]);
+		GalaxieControl.galaxieControl.raiseMoney (-costs [item]);
+		GalaxieControl.galaxieControl.raiseCharacterStatsMember (item, effects [item]);
 		if (item < 4 && effectUnlock[item] <= GalaxieControl.galaxieControl.getCharacterStats(item)) {
 			EnableButton (unlocks [item]);
 		}

@@ -75,7 +75,7 @@ public class Victory : MonoBehaviour {
 		if (GalaxieControl.galaxieControl.getTime() < GalaxieControl.galaxieControl.getScores(completedLevel)) {
 			difference.GetComponent<Text>().color = new Color (0, 255, 0);
 			if (completedLevel == GalaxieControl.galaxieControl.getLevel()) {
-				GalaxieControl.galaxieControl.setLevel(1);
+				GalaxieControl.galaxieControl.raiseLevel(1);
 				newLevel = true;
 				difference.text = string.Empty;
 				if ((completedLevel + 5) % 10 == 0) {
@@ -103,7 +103,7 @@ public class Victory : MonoBehaviour {
 		}
 
 		moneyMultiplier = (completedLevel / 10 + 3) * ((newLevel == true? 1 : 0) + medalsWorthMoney);
-		GalaxieControl.galaxieControl.setMoney (moneyMultiplier);
+		GalaxieControl.galaxieControl.raiseMoney (moneyMultiplier);
 		moneyWon += moneyMultiplier;
 
 		switch (medalsWon) {
