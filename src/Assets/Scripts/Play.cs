@@ -38,9 +38,9 @@ public class Play : MonoBehaviour {
 		costs = new int[GalaxieControl.galaxieControl.getTotalCharacterStats ()];
 		for (int i = 0; i < GalaxieControl.galaxieControl.getTotalLevels (); i++) {
 			if (i < GalaxieControl.galaxieControl.getLevel () && GalaxieControl.galaxieControl.getMedals (i) != 0) {
-				medals[i].GetComponent<Image> ().sprite = medalsSprites [GalaxieControl.galaxieControl.getMedals (i) - 1]; 
+				medals[i].sprite = medalsSprites [GalaxieControl.galaxieControl.getMedals (i) - 1]; 
 			} else {
-				medals[i].GetComponent<Image> ().color = new Color (0, 0, 0, 0);
+				medals[i].color = new Color (0, 0, 0, 0);
 			}
 		}
 		UpdateShop ();

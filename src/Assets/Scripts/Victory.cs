@@ -73,7 +73,7 @@ public class Victory : MonoBehaviour {
 			break;
 		}
 		if (GalaxieControl.galaxieControl.getTime() < GalaxieControl.galaxieControl.getScores(completedLevel)) {
-			difference.GetComponent<Text>().color = new Color (0, 255, 0);
+			difference.color = new Color (0, 255, 0);
 			if (completedLevel == GalaxieControl.galaxieControl.getLevel()) {
 				GalaxieControl.galaxieControl.raiseLevel(1);
 				newLevel = true;
@@ -89,7 +89,7 @@ public class Victory : MonoBehaviour {
 			newHighscore.text = "New Highscore!";
 			GalaxieControl.galaxieControl.setScores(completedLevel, GalaxieControl.galaxieControl.getTime()); 
 		} else {
-			difference.GetComponent<Text>().color = new Color (255, 0, 0);
+			difference.color = new Color (255, 0, 0);
 			newHighscore.text = "HS: " + string.Format ("{0:00}:{1:00.00}", (int)GalaxieControl.galaxieControl.getScores(completedLevel, 60), GalaxieControl.galaxieControl.getScores(completedLevel) % 60);
 			differenceTime = GalaxieControl.galaxieControl.getTime() - GalaxieControl.galaxieControl.getScores(completedLevel);
 			difference.text = "+" + string.Format ("{0:00}:{1:00.00}", (int)(differenceTime / 60), differenceTime % 60);
@@ -102,7 +102,7 @@ public class Victory : MonoBehaviour {
 			medalsWorthMoney = medalsWon - ((GalaxieControl.galaxieControl.getMedals(completedLevel) == 4) ? 1 : 0);
 		}
 
-		moneyMultiplier = (completedLevel / 10 + 3) * ((newLevel == true? 1 : 0) + medalsWorthMoney);
+		moneyMultiplier = (completedLevel / 10 + 3) * ((newLevel ? 1 : 0) + medalsWorthMoney);
 		GalaxieControl.galaxieControl.raiseMoney (moneyMultiplier);
 		moneyWon += moneyMultiplier;
 
