@@ -68,7 +68,7 @@ public class Boss : Enemy
     }
 
     // Collision detection to take damage from player profectile
-    new private void OnTriggerEnter2D(Collider2D collider)
+    private void OnTriggerEnter2D(Collider2D collider)
     {
         if (collider.gameObject.tag == "PlayerShot")
         {

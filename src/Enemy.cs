@@ -47,7 +47,7 @@ public class Enemy : Living
     }
 
     // Collision detection to take damage from player profectile
-    new private void OnTriggerEnter2D(Collider2D collider)
+    private void OnTriggerEnter2D(Collider2D collider)
     {
         if (collider.gameObject.tag == "PlayerShot")
         {
