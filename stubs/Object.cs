@@ -58,7 +58,7 @@ namespace UnityEngine
             foreach (Transform child in from.transform.children)
             {
                 Transform t = CopyTree(child.gameObject, map).transform;
-                t.up = to.transform;
+                t.parentTransform = to.transform;
                 to.transform.children.Add(t);
             }
             return to;

@@ -11,21 +11,21 @@ namespace UnityEngine
         public Vector3 localScale = new Vector3(1, 1, 1);
         // Rotation about z under the parent, in degrees
         internal float angle;
-        [NonSerialized] internal Transform up;
+        [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
-        float worldAngle => angle + (up == null ? 0 : up.worldAngle);
+        float worldAngle => angle + (parentTransform == null ? 0 : parentTransform.worldAngle);
 
         public Vector3 position
         {
-            get => up == null ? localPosition : up.position + Turn(localPosition, up.worldAngle);
-            set => localPosition = up == null ? value : Turn(value - up.position, -up.worldAngle);
+            get => parentTransform == null ? localPosition : parentTransform.position + Turn(localPosition, parentTransform.worldAngle);
+            set => localPosition = parentTransform == null ? value : Turn(value - parentTransform.position, -parentTransform.worldAngle);
         }
 
         public Quaternion rotation
         {
             get => Quaternion.Euler(0, 0, worldAngle);
-            set => angle = value.angle - (up == null ? 0 : up.worldAngle);
+            set => angle = value.angle - (parentTransform == null ? 0 : parentTransform.worldAngle);
         }
 
         public Vector3 eulerAngles => rotation.eulerAngles;
@@ -33,13 +33,13 @@ namespace UnityEngine
         // Setting the parent keeps the world position and rotation.
         public Transform parent
         {
-            get => up;
+            get => parentTransform;
             set
             {
                 Vector3 p = position;
                 Quaternion r = rotation;
-                up?.children.Remove(this);
-                up = value;
+                parentTransform?.children.Remove(this);
+                parentTransform = value;
                 value?.children.Add(this);
                 position = p;
                 rotation = r;
