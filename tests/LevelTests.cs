@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 6 to 13: a level loaded through the host, with the game's objects placed as a level scene holds them
+// A level loaded through the host, with the game's objects placed as a level scene holds them
 public class LevelTests : Game
 {
     // Slot 1 is loaded before each test sets what it needs

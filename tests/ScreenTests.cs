@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 5 and 14 to 18: the screens, driven through the host's commands
+// The screens, driven through the host's commands
 public class ScreenTests : Game
 {
     [Serializable]
