@@ -20,6 +20,7 @@ public sealed class Level : MonoBehaviour { // Clase que lleva el control del ni
 	
 	private float ticksReady = 4;
 	private bool ready;
+	private bool saved;
 	
 	private float[] levelStatistics;
     
@@ -139,6 +140,10 @@ public sealed class Level : MonoBehaviour { // Clase que lleva el control del ni
     }
     
     private void saveStatistics() {
+		
+		if(saved)
+			return;
+		saved = true;
 		
 		levelStatistics[2] = time;
 		levelStatistics[8] = (int) (levelStatistics[8]/0.64f);

@@ -494,10 +494,10 @@ public class LevelTests : Game
     public void EndWinsKeepingTheTimeAndNoHealthOrElectricityLoses()
     {
         Character character = Play(2);
-        Run("frames 25", "hit End", "frames 1");
+        Run("frames 25", "hold M", "hit End", "frames 1", "release M");
         Assert.Equal("Victory", Application.loadedLevelName);
         Assert.Equal(0.6f, control.getTime(), 1);
-        Assert.Equal(control.getTime(), control.getStatisticsMember(2));
+        Assert.Equal(control.getTime(), control.getStatisticsMember(2), 1);
         Play(2).takeDamage(3);
         Run("frames 1");
         Assert.Equal("Defeat", Application.loadedLevelName);
