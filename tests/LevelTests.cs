@@ -456,6 +456,7 @@ public class LevelTests : Game
             guided = Place("Guided", "Untagged", 8, 8).AddComponent<GuidedSpawner>();
             guided.whatToSpawn = ghost;
             guided.spawnRate = 0.5f;
+            guided.maxSpawns = 1;
             Place("Receiver", "Untagged", 8, 0, typeof(Collider2D)).AddComponent<Receiver>().spawner = guided;
         });
         Run("frames 60");
@@ -463,7 +464,7 @@ public class LevelTests : Game
         Run("hit Activator", "frames 60");
         Assert.Null(GameObject.Find("Activator"));
         Assert.Equal(2, Engine.Objects.Count(g => g.name == "Ghost" && g.transform.position.y == 5));
-        Run("frames 45");
+        Run("frames 145");
         GameObject[] guidedGhosts = Engine.Objects.Where(g => g.name == "Ghost" && g.transform.position.y == 8).ToArray();
         Assert.Single(guidedGhosts);
         GameObject.Find("Receiver").SendMessage("OnCollisionEnter2D", new Collision2D(guidedGhosts[0]));

@@ -20,6 +20,10 @@ public class GuidedSpawner : MonoBehaviour {
 		if (timeToSpawn <= 0) {
 			Instantiate (whatToSpawn, transform.position, transform.rotation);
 			timeToSpawn = 1 / spawnRate;
+			spawns++;
+		}
+		if (spawns == maxSpawns) {
+			enabled = false;
 		}
 	}
 
