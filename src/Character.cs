@@ -224,11 +224,11 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 					break;
 					
 				case 3: // Freeze
-					movementMultiplier = 1;
+					movementMultiplier = states[4] ? -1 : 1;
 					break;
 					
 				case 4: // Confuse
-					movementMultiplier = 1;
+					movementMultiplier = states[3] ? 0 : 1;
 					break;
 				
 			}
