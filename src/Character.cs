@@ -221,6 +221,7 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 				case 2: // Velocidad
 					maxSpeed = maxSpeed/2;
 					control = control/2;
+					moveForce = control * maxSpeed;
 					break;
 					
 				case 3: // Freeze
@@ -321,6 +322,7 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 				case 2: // Velocidad
 					maxSpeed = maxSpeed*2;
 					control = control*2;
+					moveForce = control * maxSpeed;
 					break;
 					
 				case 3: // Freeze

@@ -142,6 +142,10 @@ public class LevelTests : Game
         Assert.False(Find<Image>("LevelCanvas/ConfuseEffect").enabled);
         character.takeDamage(5);
         Assert.Equal(3, Health);
+        float velocity = character.GetComponent<Rigidbody2D>().velocity.x;
+        character.setState(2, 1);
+        Run("hold D", "frames 1");
+        Assert.Equal(velocity + 0.3f * 120 * Time.deltaTime, character.GetComponent<Rigidbody2D>().velocity.x, 3);
     }
 
     [Fact]
