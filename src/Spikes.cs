@@ -19,7 +19,8 @@ public class Spikes : MonoBehaviour
     private void Start()
     {
         adjust();
-        timeChangeState = timeOn;
+        gameObject.GetComponent<SpriteRenderer>().sprite = spikes[online ? 1 : 0];
+        timeChangeState = online ? timeOn : timeOff;
     }
 
     // Timer 

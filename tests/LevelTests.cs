@@ -413,9 +413,8 @@ public class LevelTests : Game
         Engine.Build(() =>
         {
             spikes = Place("Spikes", "Spikes", 1, -1, typeof(SpriteRenderer)).AddComponent<Spikes>();
-            spikes.online = true;
-            spikes.timeOn = 1;
-            spikes.timeOff = 1;
+            spikes.timeOn = 0.6f;
+            spikes.timeOff = 0.2f;
             spikes.continuousCollisionDamage = 5;
             spikes.spikes = new[] { new Sprite { name = "down" }, new Sprite { name = "up" } };
             Hazard mine = Place("Mine", "Hazard", 3, -1, typeof(Collider2D)).AddComponent<Hazard>();
@@ -428,10 +427,14 @@ public class LevelTests : Game
         });
         Run("frames 1");
         Near(0.96f, -1.12f, spikes.transform.position);
+        Assert.Equal("down", spikes.GetComponent<SpriteRenderer>().sprite.name);
+        spikes.SendMessage("OnTriggerStay2D", character.GetComponent<Collider2D>());
+        Assert.Equal(3, Health);
+        Run("frames 15");
+        Assert.Equal("up", spikes.GetComponent<SpriteRenderer>().sprite.name);
         spikes.SendMessage("OnTriggerStay2D", character.GetComponent<Collider2D>());
         Assert.Equal(2.9f, Health, 3);
-        Run("frames 50");
-        Assert.Equal("down", spikes.GetComponent<SpriteRenderer>().sprite.name);
+        Run("frames 35");
         spikes.SendMessage("OnTriggerStay2D", character.GetComponent<Collider2D>());
         Assert.Equal(2.9f, Health, 3);
         Assert.Equal(270, Find<Transform>("Turret").eulerAngles.z, 1);
