@@ -330,7 +330,7 @@ public class Character : Living { // El Personaje jugador, junto con la cámara,
 					break;
 					
 				case 4: // Confuse
-					movementMultiplier = -1;
+					movementMultiplier = states[3] ? 0 : -1;
 					break;
 				
 			}

@@ -128,8 +128,8 @@ public class LevelTests : Game
         Run("frames 50");
         Assert.Equal(2, Fire().GetComponent<CharacterShot>().getStats(0));
         Assert.Equal(3, character.maxSpeed);
-        character.setState(4, 2);
         character.setState(3, 1);
+        character.setState(4, 2);
         float x = character.transform.position.x;
         Run("hold D", "frames 10");
         Assert.Equal(x, character.transform.position.x);
