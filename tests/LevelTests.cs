@@ -502,10 +502,10 @@ public class LevelTests : Game
     public void EndWinsKeepingTheTimeAndNoHealthOrElectricityLoses()
     {
         Character character = Play(2);
-        Run("frames 25", "hold M", "hit End", "frames 1", "release M");
+        Run("frames 25", "hit End", "frames 1");
         Assert.Equal("Victory", Application.loadedLevelName);
         Assert.Equal(0.6f, control.getTime(), 1);
-        Assert.Equal(control.getTime(), control.getStatisticsMember(2), 1);
+        Assert.Equal(control.getTime(), control.getStatisticsMember(2));
         Play(2).takeDamage(3);
         Run("frames 1");
         Assert.Equal("Defeat", Application.loadedLevelName);
@@ -515,6 +515,9 @@ public class LevelTests : Game
         Assert.Equal("Defeat", Application.loadedLevelName);
         Assert.Equal(2, control.getStatisticsMember(5));
         Assert.Equal(3, control.getStatisticsMember(4));
+        Play(2).takeDamage(1);
+        Run("hold M", "hit End", "frames 1", "release M");
+        Assert.Equal(4, control.getStatisticsMember(4));
         Play(2);
         Run("hold M", "frames 1");
         Assert.Equal("Victory", Application.loadedLevelName);
